@@ -1,0 +1,87 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Security.Claims;
+using Renlerio.Core.Security;
+using MoreLinq;
+
+namespace Renlerio.Core.Extensions
+{
+    public static class ClaimsPrincipalExtensions
+    {
+        public static Guid GetId(this ClaimsPrincipal user)
+        {
+            // A missing sub claim gives Guid.Empty, which IsClientOnly relies on.
+            return user.GetClaimValue<Guid>("sub");
+        }
+
+        public static string GetClientId(this ClaimsPrincipal user)
+        {
+            return user.GetClaimValue<string>("client_id");
+        }
+
+        public static bool IsClientOnly(this ClaimsPrincipal user)
+        {
+            // Authenticated with a client id but no user id means the token was issued to a
+            // client, not a user.
+            return user.Identity != null && user.Identity.IsAuthenticated && user.GetId() == Guid.Empty && !string.IsNullOrWhiteSpace(user.GetClientId());
+        }
+
+        public static void ClearClientScopePermissions(this ClaimsPrincipal user)
+        {
+            // Throws InvalidCastException if the identity is not a ClaimsIdentity.
+            ClaimsIdentity identity = (ClaimsIdentity)user.Identity;
+
+            // Copied into a list first because removing claims while enumerating FindAll would
+            // change the sequence being read.
+            user
+            .FindAll(c => string.Equals(c.Type, "scope", StringComparison.OrdinalIgnoreCase))
+            .ToList()
+            .ForEach(c => identity.RemoveClaim(c));
+        }
+
+        public static void AddClientScopePermissions(this ClaimsPrincipal user, IEnumerable<ScopePermission> scopePermissions)
+        {
+            ((ClaimsIdentity)user.Identity).AddClaims(scopePermissions.Select(s => new Claim("scope", s.ToString())));
+        }
+
+        public static void AddClientScopePermissions(this ClaimsPrincipal user, IEnumerable<string> scopePermissions)
+        {
+            ((ClaimsIdentity)user.Identity).AddClaims(scopePermissions.Select(s => new Claim("scope", s)));
+        }
+
+        public static bool HasClientScopePermission(this ClaimsPrincipal user, string scopePermission)
+        {
+            return HasClientScopePermission(user, ScopePermission.Parse(scopePermission));
+        }
+
+        public static bool HasClientScopePermission(this ClaimsPrincipal user, ScopePermission scopePermission)
+        {
+            // True when any held scope permission includes the requested one, not only on exact
+            // match.
+            return user.GetClientScopePermissions().Any(s => s.Includes(scopePermission));
+        }
+
+        public static List<ScopePermission> GetClientScopePermissions(this ClaimsPrincipal user)
+        {
+            return user.FindAll(c => string.Equals(c.Type, "scope", StringComparison.OrdinalIgnoreCase)).Select(c => ScopePermission.Parse(c.Value)).ToList();
+        }
+
+        public static T GetClaimValue<T>(this ClaimsPrincipal user, string claimType)
+        {
+            Claim claim = user.FindFirst(claimType);
+
+            // A missing claim gives the type's default, such as null or Guid.Empty, rather than
+            // throwing.
+            if (claim == null)
+                return default(T);
+
+            return claim.Value.ConvertTo<T>();
+        }
+
+        public static void SetClaimValue<T>(this ClaimsPrincipal user, string claimType, T value)
+        {
+            (user.Identity as ClaimsIdentity)?.AddClaim(new Claim(claimType, value?.ToString()));
+        }
+    }
+}
