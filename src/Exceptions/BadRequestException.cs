@@ -1,11 +1,57 @@
 using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
+using System.Net;
 using Renlerio.Core.Extensions;
 using Renlerio.Core.Validation;
 
 namespace Renlerio.Core.Exceptions
 {
+    /// <summary>
+    /// Signals a 400, carrying the validation errors that caused it.
+    /// </summary>
+    public class BadRequestException : ApiException
+    {
+        public BadRequestException()
+            : base(HttpStatusCode.BadRequest)
+        {
+        }
+
+        public BadRequestException(string errorMessage, string propertyName)
+            : this(errorMessage, new ValidationState(errorMessage, propertyName))
+        {
+        }
+
+        public BadRequestException(string errorMessage, IEnumerable<string> propertyNames)
+            : this(errorMessage, new ValidationState(errorMessage, propertyNames))
+        {
+        }
+
+        public BadRequestException(string message)
+            : base(message, HttpStatusCode.BadRequest)
+        {
+        }
+
+        public BadRequestException(ValidationState errors)
+            : base(HttpStatusCode.BadRequest)
+        {
+            Errors = errors;
+        }
+
+        public BadRequestException(string message, ValidationState errors)
+            : base(message, HttpStatusCode.BadRequest)
+        {
+            Errors = errors;
+        }
+
+        public BadRequestException(string message, Exception innerException)
+            : base(message, HttpStatusCode.BadRequest, innerException)
+        {
+        }
+
+        public ValidationState Errors { get; set; }
+    }
+
     /// <summary>
     /// Ties the validation errors to TModel.
     /// </summary>

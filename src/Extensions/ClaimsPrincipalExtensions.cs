@@ -81,7 +81,9 @@ namespace Renlerio.Core.Extensions
 
         public static void SetClaimValue<T>(this ClaimsPrincipal user, string claimType, T value)
         {
-            (user.Identity as ClaimsIdentity)?.AddClaim(new Claim(claimType, value?.ToString()));
+            var identity = user.Identity as ClaimsIdentity;
+            identity?.FindAll(claimType).ToList().ForEach(c => identity.RemoveClaim(c));
+            identity?.AddClaim(new Claim(claimType, value?.ToString()));
         }
     }
 }

@@ -23,22 +23,18 @@ namespace Renlerio.Core.Security
         private const int OperationIndex = 1;
 
         /// <summary>
-        /// Static and filled only by the first constructed Authorizer; options passed to later
-        /// instances are ignored.
+        /// Parsed once from the options this instance was given.
         /// </summary>
-        private static Dictionary<string, Dictionary<string, ScopePermission>> _resourceMappings;
+        private readonly Dictionary<string, Dictionary<string, ScopePermission>> _resourceMappings;
 
         private readonly IScopeClient _scopeClient;
 
         public Authorizer(IOptions<AuthorizeOptions> options, IScopeClient scopeClient)
         {
             _scopeClient = scopeClient;
-            if (_resourceMappings == null)
-            {
-                // Throws when no mappings are configured, so construction fails without
-                // ResourceMappings.
-                _resourceMappings = ParseResourceMappings(options.Value.ResourceMappings);
-            }
+            // Throws when no mappings are configured, so construction fails without
+            // ResourceMappings.
+            _resourceMappings = ParseResourceMappings(options.Value.ResourceMappings);
         }
 
         public async Task<bool> IsAuthorizedAnyAsync(ClaimsPrincipal user, Guid organizationId, string resource, string operation, IEnumerable<Guid> groupIds)
@@ -210,8 +206,8 @@ namespace Renlerio.Core.Security
         }
 
         /// <summary>
-        /// Global permission short-circuits to true; otherwise only one listed group granting the
-        /// scope is required, the same as the "any" check.
+        /// Global permission short-circuits to true; otherwise every listed group must grant the
+        /// scope, and no listed group gives false.
         /// </summary>
         private async Task<bool> IsAuthorizedAllAsync(ClaimsPrincipal user, ScopePermission requiredPermission, Guid organizationId, IEnumerable<Guid> groupIds, bool skipClientCheck = false)
         {
@@ -233,7 +229,7 @@ namespace Renlerio.Core.Security
                     return true;
                 }
 
-                authorized = scopes.Where(g => groupIds.Contains(g.Key)).Any(g => g.Value.Any(s => s.Includes(requiredPermission)));
+                authorized = groupIds.Any() && groupIds.All(id => scopes.TryGetValue(id, out var permissions) && permissions.Any(s => s.Includes(requiredPermission)));
             }
 
             return authorized;

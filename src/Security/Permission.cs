@@ -16,6 +16,11 @@ namespace Renlerio.Core.Security
         Update = 2,
 
         /// <summary>
+        /// The enumeration for the create permission (3).
+        /// </summary>
+        Create = 3,
+
+        /// <summary>
         /// The enumeration for the unrestricted permission (10).
         /// </summary>
         Unrestricted = 10

@@ -1,0 +1,9 @@
+namespace Renlerio.Core.Models
+{
+    /// <summary>
+    /// The changes applied to a model.
+    /// </summary>
+    public class Deltas<TModel>
+    {
+    }
+}
