@@ -61,10 +61,12 @@ namespace Renlerio.Core.Exceptions
 
         public BadRequestException(string errorMessage, string propertyName) : base(errorMessage, propertyName)
         {
+            Errors = base.Errors.ForModel<TModel>();
         }
 
         public BadRequestException(string errorMessage, IEnumerable<string> propertyNames) : base(errorMessage, propertyNames)
         {
+            Errors = base.Errors.ForModel<TModel>();
         }
 
         public BadRequestException(string message) : base(message)
@@ -105,6 +107,7 @@ namespace Renlerio.Core.Exceptions
         public BadRequestException(string errorMessage, Expression<Func<TModel, object>> member)
             : base(errorMessage, member.GetPropertyName())
         {
+            Errors = base.Errors.ForModel<TModel>();
         }
 
         /// <summary>
