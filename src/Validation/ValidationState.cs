@@ -52,10 +52,9 @@ namespace Renlerio.Core.Validation
         }
 
         /// <summary>
-        /// This overload calls the base constructor without the comparer, so keys in the copy are
-        /// case-sensitive, unlike every other constructor.
+        /// The copy is keyed case-insensitively too, like every other constructor.
         /// </summary>
-        public ValidationState(ValidationState validationState)
+        public ValidationState(ValidationState validationState) : base(StringComparer.OrdinalIgnoreCase)
         {
             Add(validationState);
         }
@@ -246,10 +245,6 @@ namespace Renlerio.Core.Validation
         {
         }
 
-        /// <summary>
-        /// Also skips the case-insensitive comparer, so a state converted by ForModel has
-        /// case-sensitive keys.
-        /// </summary>
         public ValidationState(ValidationState validationState)
         {
             Add(validationState);
