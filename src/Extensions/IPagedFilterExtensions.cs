@@ -7,9 +7,9 @@ namespace Renlerio.Core.Extensions
     {
         public static bool HasAttributes(this IPagedFilter filter)
         {
-            // True only when at least one attribute name is non-empty; null filter or list gives
+            // True only when at least one attribute name is non-blank; null filter or list gives
             // false.
-            return filter?.Attributes?.Any(a => !string.IsNullOrEmpty(a)) == true;
+            return filter?.Attributes?.Any(a => !string.IsNullOrWhiteSpace(a)) == true;
         }
     }
 }
