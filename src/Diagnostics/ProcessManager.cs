@@ -14,8 +14,8 @@ namespace Renlerio.Core.Diagnostics
 
         public Task<int> RunAsync(string fileName, string arguments, System.Action<string> outputWriter, string workingDirectory = null, System.Action<string> errorWriter = null, int processWait = DefaultProcessWait)
         {
-            // Completes with the exit code when the Exited event fires; processWait is not read
-            // here.
+            // Completes with the exit code once the process has exited and every output line has
+            // been handed on; processWait is not read here.
             TaskCompletionSource<int> tsc = new TaskCompletionSource<int>();
 
             // Redirection requires UseShellExecute false. EnableRaisingEvents must be true for
@@ -37,6 +37,8 @@ namespace Renlerio.Core.Diagnostics
 
             process.Exited += (sender, args) =>
             {
+                // Waits until the redirected streams are read to their end.
+                process.WaitForExit();
                 tsc.SetResult(process.ExitCode);
             };
 
