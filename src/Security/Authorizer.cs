@@ -150,7 +150,15 @@ namespace Renlerio.Core.Security
         /// </summary>
         private static bool HasGlobalPermission(GroupScopes groupScopes, ScopePermission scopePermission)
         {
-            return groupScopes.TryGetValue(GlobalSecurity.GroupId, out var permissions) &&
+            return HasGroupPermission(groupScopes, GlobalSecurity.GroupId, scopePermission);
+        }
+
+        /// <summary>
+        /// True when the group holds a scope including the permission.
+        /// </summary>
+        private static bool HasGroupPermission(GroupScopes groupScopes, Guid groupId, ScopePermission scopePermission)
+        {
+            return groupScopes.TryGetValue(groupId, out var permissions) &&
                    permissions.Any(s => s.Includes(scopePermission));
         }
 
@@ -229,7 +237,7 @@ namespace Renlerio.Core.Security
                     return true;
                 }
 
-                authorized = groupIds.Any() && groupIds.All(id => scopes.TryGetValue(id, out var permissions) && permissions.Any(s => s.Includes(requiredPermission)));
+                authorized = groupIds.Any() && groupIds.All(id => HasGroupPermission(scopes, id, requiredPermission));
             }
 
             return authorized;
