@@ -17,6 +17,7 @@ namespace Renlerio.Core.Diagnostics
             // Completes with the exit code once the process has exited and every output line has
             // been handed on; processWait is not read here.
             TaskCompletionSource<int> tsc = new TaskCompletionSource<int>();
+            TaskCompletionSource<bool> readingBegun = new TaskCompletionSource<bool>();
 
             // Redirection requires UseShellExecute false. EnableRaisingEvents must be true for
             // Exited to fire. Without a working directory, the executable's own folder is used.
@@ -37,7 +38,9 @@ namespace Renlerio.Core.Diagnostics
 
             process.Exited += (sender, args) =>
             {
-                // Waits until the redirected streams are read to their end.
+                // The process may exit before reading begins; WaitForExit only waits for the
+                // redirected streams to be read to their end once reading has begun.
+                readingBegun.Task.Wait();
                 process.WaitForExit();
                 tsc.SetResult(process.ExitCode);
             };
@@ -78,6 +81,7 @@ namespace Renlerio.Core.Diagnostics
             // Reading can only begin after Start, and both streams must be read.
             process.BeginOutputReadLine();
             process.BeginErrorReadLine();
+            readingBegun.SetResult(true);
 
             return tsc.Task;
         }

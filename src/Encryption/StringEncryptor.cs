@@ -30,7 +30,7 @@ namespace Renlerio.Core.Encryption
         {
             // Picks uniformly across _keyIds. A duplicate Id appears in that list more than once,
             // so it is picked more often.
-            int index = Random.Next(0, _keyLookup.Count);
+            int index = Random.Next(0, _keyIds.Count);
             return _keyIds[index];
         }
 

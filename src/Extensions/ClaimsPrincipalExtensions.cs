@@ -83,7 +83,11 @@ namespace Renlerio.Core.Extensions
         {
             var identity = user.Identity as ClaimsIdentity;
             identity?.FindAll(claimType).ToList().ForEach(c => identity.RemoveClaim(c));
-            identity?.AddClaim(new Claim(claimType, value?.ToString()));
+            // A null value leaves no claim of the type, so it reads back as the default.
+            if (value != null)
+            {
+                identity?.AddClaim(new Claim(claimType, value?.ToString()));
+            }
         }
     }
 }

@@ -15,19 +15,19 @@ namespace Renlerio.Core.Extensions
         }
 
         /// <summary>
-        /// Upper-cases the first character, so "name" gives "Name".
+        /// Upper-cases the first character, so "name" gives "Name"; throws on null.
         /// </summary>
         public static string ToPascalCase(this string value)
         {
-            return string.IsNullOrEmpty(value) ? value : char.ToUpperInvariant(value[0]) + value.Substring(1);
+            return value.Length == 0 ? value : char.ToUpperInvariant(value[0]) + value.Substring(1);
         }
 
         /// <summary>
-        /// Lower-cases the first character, so "FirstName" gives "firstName".
+        /// Lower-cases the first character, so "FirstName" gives "firstName"; throws on null.
         /// </summary>
         public static string ToCamelCase(this string value)
         {
-            return string.IsNullOrEmpty(value) ? value : char.ToLowerInvariant(value[0]) + value.Substring(1);
+            return value.Length == 0 ? value : char.ToLowerInvariant(value[0]) + value.Substring(1);
         }
 
         public static bool IsGUID(this string value)

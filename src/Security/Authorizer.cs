@@ -134,11 +134,11 @@ namespace Renlerio.Core.Security
                 throw new Exception(CoreStrings.ResourceMappingsAreRequired);
             }
 
-            // Grouping by resource builds the inner dictionary per resource; two keys differing
-            // only by case in one resource throw on duplicate.
+            // Grouping by resource, ignoring case, builds the inner dictionary per resource; two
+            // operations of one resource differing only by case throw on duplicate.
             return mappings
                 .Select(m => new {Resource = ParseResourceOperation(m.Key, out var operation), Operation = operation, ScopePermission = ScopePermission.Parse(m.Value)})
-                .GroupBy(m => m.Resource)
+                .GroupBy(m => m.Resource, StringComparer.OrdinalIgnoreCase)
                 .ToDictionary(m => m.Key,
                     m => m.ToDictionary(x => x.Operation, x => x.ScopePermission, StringComparer.OrdinalIgnoreCase),
                     StringComparer.OrdinalIgnoreCase);

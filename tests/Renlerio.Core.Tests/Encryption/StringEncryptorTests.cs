@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Renlerio.Core.Encryption;
 using Xunit;
 
@@ -27,6 +28,19 @@ namespace Renlerio.Core.Tests.Encryption
             }
             Assert.NotEqual(encryptor.Encrypt("same"), encryptor.Encrypt("same"));
             Assert.Equal(32, Convert.FromBase64String(first.Value).Length);
+        }
+
+        [Fact]
+        public void AKeyIdListedTwiceLeavesTheLastKeysInUse()
+        {
+            var first = new EncryptionKey { Id = Guid.NewGuid(), Value = Convert.ToBase64String(new byte[32]) };
+            var second = new EncryptionKey { Id = Guid.NewGuid(), Value = Convert.ToBase64String(new byte[32]) };
+            var encryptor = Create(first, first, second);
+            var secondOnly = Create(second);
+
+            var bySecond = Enumerable.Range(0, 100).Select(_ => encryptor.Encrypt("secret")).Count(e => Record.Exception(() => secondOnly.Decrypt(e)) == null);
+
+            Assert.InRange(bySecond, 1, 99);
         }
 
         [Fact]

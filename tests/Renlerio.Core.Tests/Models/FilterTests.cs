@@ -20,6 +20,12 @@ namespace Renlerio.Core.Tests.Models
             Assert.Equal("Age ASC", new SortDescriptor { Selector = "age" }.ToString());
         }
 
+        [Fact]
+        public void SortDescriptorWithoutSelectorThrows()
+        {
+            Assert.Throws<NullReferenceException>(() => new SortDescriptor { Descending = true }.ToString());
+        }
+
         [Theory]
         [InlineData("Name'", "=")]
         [InlineData(null, "=")]

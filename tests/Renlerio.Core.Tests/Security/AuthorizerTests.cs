@@ -126,5 +126,15 @@ namespace Renlerio.Core.Tests.Security
             var noMappings = Assert.Throws<Exception>(() => CreateAuthorizer(TwoGroups(), new AuthorizeOptions()));
             Assert.Equal(CoreStrings.ResourceMappingsAreRequired, noMappings.Message);
         }
+
+        [Fact]
+        public void OneResourceInTwoCasingsMapsTogether()
+        {
+            var authorizer = CreateAuthorizer(TwoGroups(), new AuthorizeOptions().AddCrud("orders", "orders").Add("Orders.Execute", "orders:create"));
+
+            Assert.Equal("orders:create", authorizer.GetScopePermission("orders", "Execute").ToString());
+            Assert.Equal("orders:read", authorizer.GetScopePermission("ORDERS", "read").ToString());
+            Assert.Throws<ArgumentException>(() => CreateAuthorizer(TwoGroups(), new AuthorizeOptions().Add("orders.Run", "orders:read").Add("orders.RUN", "orders:read")));
+        }
     }
 }

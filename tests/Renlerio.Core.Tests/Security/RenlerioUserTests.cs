@@ -33,6 +33,18 @@ namespace Renlerio.Core.Tests.Security
         }
 
         [Fact]
+        public void SettingAClaimToNullRemovesIt()
+        {
+            var user = new RenlerioUser(Guid.NewGuid(), "Ann", "Lee", "ann@example.com", "web");
+
+            user.LastName = null;
+
+            Assert.Null(user.LastName);
+            Assert.Empty(user.ClaimsPrincipal.FindAll("family_name"));
+            Assert.Equal("Ann", user.FirstName);
+        }
+
+        [Fact]
         public void ClientScopesAddListCheckAndClear()
         {
             var user = new RenlerioUser(Guid.NewGuid(), "Ann", "Lee", "ann@example.com", "web", new[] { "orders:update" });
