@@ -86,7 +86,7 @@ namespace Renlerio.Core.Extensions
             // A null value leaves no claim of the type, so it reads back as the default.
             if (value != null)
             {
-                identity?.AddClaim(new Claim(claimType, value?.ToString()));
+                identity?.AddClaim(new Claim(claimType, value.ToString()));
             }
         }
     }
