@@ -46,9 +46,12 @@ namespace Renlerio.Core.Cache
 
                 if (!Interfaces.TryGetValue(type, out result))
                 {
+                    // Grouped by name because two interfaces can share one, such as IComparable<int>
+                    // and IComparable<string>; the first of them is kept.
                     result = type
                         .GetInterfaces()
-                        .ToDictionary(x => x.Name, x => x);
+                        .GroupBy(x => x.Name)
+                        .ToDictionary(x => x.Key, x => x.First());
 
                     Interfaces.Add(type, result);
                 }

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel.DataAnnotations;
+using System.Globalization;
 
 namespace Renlerio.Core.DataAnnotations
 {
@@ -37,8 +38,10 @@ namespace Renlerio.Core.DataAnnotations
                 throw new ArgumentException(string.Format(CoreStrings.AttributeMustBeAppliedToIComparable, GetType().Name), nameof(value));
             }
             // For GreaterThan(5), the value 7 compares as positive and passes; 5 compares as zero
-            // and fails.
-            return _comparison(comparable.CompareTo(CompareValue as IComparable));
+            // and fails. CompareValue is first converted to the value's type, so GreaterThan(5)
+            // also compares with a long or decimal value.
+            var compareValue = CompareValue is IConvertible ? Convert.ChangeType(CompareValue, value.GetType(), CultureInfo.InvariantCulture) : CompareValue;
+            return _comparison(comparable.CompareTo(compareValue as IComparable));
         }
 
         public override string FormatErrorMessage(string name)

@@ -43,6 +43,7 @@ namespace Renlerio.Core.Diagnostics
                 readingBegun.Task.Wait();
                 process.WaitForExit();
                 tsc.SetResult(process.ExitCode);
+                process.Dispose();
             };
 
             process.OutputDataReceived += (sender, e) =>

@@ -47,8 +47,8 @@ namespace Renlerio.Core.Extensions
                     {
                         // An indexer call such as x.Items[0].Name gives "Items[0].Name", with the
                         // argument shown as expression text.
-                        result = $"{((MemberExpression)methodCallExpression.Object)?.Member.Name}[{methodCallExpression.Arguments[0]}].{result}";
-                        propertyParent = ((MemberExpression)methodCallExpression.Object)?.Expression;
+                        result = $"{(methodCallExpression.Object as MemberExpression)?.Member.Name}[{methodCallExpression.Arguments[0]}].{result}";
+                        propertyParent = (methodCallExpression.Object as MemberExpression)?.Expression;
                         continue;
                     }
 

@@ -55,7 +55,7 @@ namespace Renlerio.Core.IO
             {
                 logger?.LogCritical("AzureUploadUtil.UploadAsync received empty inputStream.");
                 // Only a null stream is caught; a zero-length stream creates an empty blob.
-                throw new ArgumentNullException("inputStream is required to be non-empty in AzureUploadUtil.UploadAsync.");
+                throw new ArgumentNullException(nameof(inputStream), "inputStream is required to be non-empty in AzureUploadUtil.UploadAsync.");
             }
 
             byte[] md = null;
@@ -64,7 +64,7 @@ namespace Renlerio.Core.IO
             {
                 // Hashing reads to the end, so the rewind that follows is required or nothing
                 // would be uploaded.
-                md = MD5.Create().ComputeHash(inputStream);
+                md = MD5.HashData(inputStream);
                 inputStream.Position = 0; // rewind the stream back
             }
 
@@ -120,9 +120,9 @@ namespace Renlerio.Core.IO
             }
             catch (RequestFailedException cex)
             {
-                // Also reached when an append fails after some chunks were sent, so the stream may
-                // already be partly consumed for the block upload.
-                logger?.LogError($"AppendBlobClient.CreateAsync failed: {cex.Message}{Environment.NewLine}Retrying with BlockBlobClient", cex);
+                // Also reached when an append fails after some chunks were sent; a seekable stream
+                // is rewound for the block upload, a non-seekable one may be partly consumed.
+                logger?.LogError(cex, $"AppendBlobClient.CreateAsync failed: {cex.Message}{Environment.NewLine}Retrying with BlockBlobClient");
 
                 try
                 {
@@ -135,24 +135,29 @@ namespace Renlerio.Core.IO
                         BlobProperties props = (await appendBlob.GetPropertiesAsync(null, cancellationToken).ConfigureAwait(true)).Value;
                         FixMetadata(props, ref metadata);
                     }
+                    if (inputStream.CanSeek)
+                    {
+                        inputStream.Position = 0;
+                    }
                     await blockBlob.UploadAsync(inputStream, httpHeaders, metadata, null, null, progressHandler, cancellationToken).ConfigureAwait(true);
                 }
                 catch (Exception x)
                 {
-                    logger?.LogCritical($"BlockBlobClient.UploadAsync also failed: {x.Message}", x);
+                    logger?.LogCritical(x, $"BlockBlobClient.UploadAsync also failed: {x.Message}");
                     throw;
                 }
             }
             catch (Exception ex)
             {
-                logger?.LogCritical($"AppendBlobClient.AppendBlobClient failed to upload '{blobName}': {ex.Message}", ex);
+                logger?.LogCritical(ex, $"AppendBlobClient.AppendBlobClient failed to upload '{blobName}': {ex.Message}");
                 throw;
             }
 
-            // The hash is from CreateAsync on an empty blob, not the appended data;
+            // The hash is read from the uploaded blob, not from CreateAsync on the empty blob;
             // ValidateContentHash passes whenever either side is null, and a non-seekable stream
             // always passes.
-            if (!ValidateContentHash(md, committedBlock?.ContentHash))
+            BlobProperties uploaded = (await (blockBlob ?? (BlobBaseClient)appendBlob).GetPropertiesAsync(null, cancellationToken).ConfigureAwait(true)).Value;
+            if (!ValidateContentHash(md, uploaded.ContentHash))
             {
                 throw new Exception("AzureUploadUtil Upload Failed. Resulting file is different.");
             }
@@ -187,8 +192,13 @@ namespace Renlerio.Core.IO
             IProgress<long> progressHandler = null,
             CancellationToken cancellationToken = new CancellationToken())
         {
-            // blobName is used as both the container name and the blob name.
-            return await UploadAsync(blobServiceClient.GetBlobContainerClient(blobName), inputStream, blobName, httpHeaders, metadata,
+            // The first segment of blobName names the container, in lowercase as container names
+            // must be: "Reports/2026/q1.pdf" is blob "2026/q1.pdf" in container "reports". A name
+            // without a slash is used as both the container name and the blob name.
+            var separator = blobName.IndexOf('/');
+            var containerName = (separator > 0 ? blobName.Substring(0, separator) : blobName).ToLowerInvariant();
+            var name = separator > 0 ? blobName.Substring(separator + 1) : blobName;
+            return await UploadAsync(blobServiceClient.GetBlobContainerClient(containerName), inputStream, name, httpHeaders, metadata,
                 chunkSize, deleteIfExists, logger, progressHandler, cancellationToken).ConfigureAwait(true);
         }
 

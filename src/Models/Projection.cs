@@ -86,7 +86,7 @@ namespace Renlerio.Core.Models
 
         public bool Contains(KeyValuePair<string, object> item)
         {
-            return _properties.Contains(item.Key, StringComparer.OrdinalIgnoreCase);
+            return _properties.Contains(item.Key, StringComparer.OrdinalIgnoreCase) && Equals(this[item.Key], item.Value);
         }
 
         /// <summary>

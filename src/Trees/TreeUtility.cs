@@ -96,6 +96,11 @@ namespace Renlerio.Core.Trees
             }
 
             var newRecursiveData = visitor.Visit(node, depth, isLastChild, recursiveData);
+            // A visitor returns null to stop the descent below this node.
+            if (newRecursiveData == null)
+            {
+                return;
+            }
 
             var children = getChildren(node);
             if (children != null)

@@ -71,6 +71,12 @@ namespace Renlerio.Core.Serialization.Converters
             // Which exception type is created depends only on the status code; only a 403 also
             // looks at "type" to choose the subtype.
             var item = ExceptionSerializer.Deserialize<JObject>(reader);
+            // A JSON null reads as a null exception.
+            if (item == null)
+            {
+                return null;
+            }
+
             ApiException exception;
             var type = GetString(item, "type");
             var status = GetStatus(item);

@@ -25,10 +25,9 @@ namespace Renlerio.Core.Serialization.Converters
             // Keys are turned back to Pascal case so they match the model's property names again,
             // mirroring the camel-casing on write.
             var item = JObject.Load(reader).ToPascalCase();
-            var genericArguments = objectType.GetGenericArguments();
-            // Uses the generic arguments of the requested type, so objectType must itself be a
-            // closed generic with the same arity as Changes<>.
-            return (IChanges)Activator.CreateInstance(typeof(Changes<>).MakeGenericType(genericArguments), item);
+            // Creates the requested type itself, Changes<T> or a subclass of it, through its
+            // constructor that takes the fragment.
+            return (IChanges)Activator.CreateInstance(objectType, item);
         }
 
         public override bool CanConvert(Type objectType)

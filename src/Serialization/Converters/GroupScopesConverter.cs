@@ -42,7 +42,7 @@ namespace Renlerio.Core.Serialization.Converters
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
             GroupScopes result = null;
-            var item = JObject.Load(reader);
+            var item = reader.TokenType == JsonToken.Null ? null : JObject.Load(reader);
             if (item != null)
             {
                 var condensed = item.ToObject<CondensedGroupScopes>();

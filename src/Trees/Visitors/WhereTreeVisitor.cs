@@ -16,8 +16,8 @@ namespace Renlerio.Core.Trees.Visitors
         public List<TNode> Results { get; }
 
         /// <summary>
-        /// Returns null because filtering needs no per-branch state; results accumulate in visit
-        /// order, parent before its children.
+        /// Returns the node, never null, so the descent goes on; filtering needs no per-branch
+        /// state. Results accumulate in visit order, parent before its children.
         /// </summary>
         public object Visit(TNode node, int depth, bool isLastChild, object recursiveData)
         {
@@ -26,7 +26,7 @@ namespace Renlerio.Core.Trees.Visitors
                 Results.Add(node);
             }
 
-            return null;
+            return node;
         }
     }
 }

@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using Azure;
+using Azure.Core;
+using Azure.Core.Pipeline;
 using Azure.Storage.Blobs;
 using Azure.Storage.Blobs.Specialized;
 using Renlerio.Core.IO;
@@ -15,8 +18,24 @@ namespace Renlerio.Core.Tests.IO
     /// </summary>
     public class AzureUploadUtilTests
     {
-        private static readonly BlobServiceClient ServiceClient = new BlobServiceClient(
-            Environment.GetEnvironmentVariable("AZURITE_CONNECTION_STRING") ?? "UseDevelopmentStorage=true");
+        private static readonly string ConnectionString = Environment.GetEnvironmentVariable("AZURITE_CONNECTION_STRING") ?? "UseDevelopmentStorage=true";
+        private static readonly BlobServiceClient ServiceClient = new BlobServiceClient(ConnectionString);
+
+        /// <summary>
+        /// Refuses the second append request, as a service error would.
+        /// </summary>
+        private class FailSecondAppendPolicy : HttpPipelineSynchronousPolicy
+        {
+            private int _appends;
+
+            public override void OnSendingRequest(HttpMessage message)
+            {
+                if (message.Request.Uri.Query.Contains("comp=appendblock") && ++_appends == 2)
+                {
+                    throw new RequestFailedException(500, "Append refused by the test.");
+                }
+            }
+        }
 
         private static byte[] CreateData(int length)
         {
@@ -51,6 +70,26 @@ namespace Renlerio.Core.Tests.IO
 
             Assert.Equal(name, serviceBlob.BlobContainerName);
             Assert.Equal(data, await DownloadAsync(serviceBlob));
+
+            var pathBlob = await AzureUploadUtil.UploadAsync(ServiceClient, new MemoryStream(data), "Reports-" + name + "/2026/Q1.bin");
+
+            Assert.Equal("reports-" + name, pathBlob.BlobContainerName);
+            Assert.Equal("2026/Q1.bin", pathBlob.Name);
+            Assert.Equal(data, await DownloadAsync(pathBlob));
+        }
+
+        [Fact]
+        public async Task AFailedAppendFallsBackToABlockBlobOfTheWholeStream()
+        {
+            var options = new BlobClientOptions();
+            options.AddPolicy(new FailSecondAppendPolicy(), HttpPipelinePosition.PerCall);
+            var containerClient = new BlobServiceClient(ConnectionString, options).GetBlobContainerClient("uploads-" + Guid.NewGuid().ToString("N"));
+            var data = CreateData(3000);
+
+            var blob = await AzureUploadUtil.UploadAsync(containerClient, new MemoryStream(data), "retry.bin", chunkSize: 1024);
+
+            Assert.IsType<BlockBlobClient>(blob);
+            Assert.Equal(data, await DownloadAsync(blob));
         }
 
         [Fact]

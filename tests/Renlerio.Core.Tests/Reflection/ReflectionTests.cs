@@ -39,6 +39,13 @@ namespace Renlerio.Core.Tests.Reflection
             public new string Value { get; set; }
         }
 
+        public class Rank : IComparable<int>, IComparable<string>
+        {
+            public int CompareTo(int other) => 0;
+
+            public int CompareTo(string other) => 0;
+        }
+
         private static LambdaExpression Path<TValue>(Expression<Func<Order, TValue>> expression) => expression;
 
         [Fact]
@@ -59,6 +66,7 @@ namespace Renlerio.Core.Tests.Reflection
             Assert.Equal(typeof(object), PropertyCache.GetProperty(typeof(Order), "Value").PropertyType);
             Assert.Equal(typeof(Customer), PropertyCache.GetProperty<Order>(x => x.Customer).PropertyType);
             Assert.Null(PropertyCache.GetProperty(typeof(Order), "Missing"));
+            Assert.Contains("IComparable`1", PropertyCache.GetInterfaces(typeof(Rank)).Keys);
             Assert.Equal(typeof(int), TypeCache.GetType("int32"));
             Assert.Equal(typeof(string), TypeCache.GetType("String"));
             Assert.Null(TypeCache.GetType("int"));

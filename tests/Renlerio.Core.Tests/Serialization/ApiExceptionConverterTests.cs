@@ -78,6 +78,7 @@ namespace Renlerio.Core.Tests.Serialization
             Assert.Equal("Conflict", other.Message);
             Assert.Equal("ConflictException", other.Type);
             Assert.Equal(System.Net.HttpStatusCode.Conflict, other.Status);
+            Assert.Null(Assert.Single(JsonConvert.DeserializeObject<ApiException[]>("[null]", JsonConvertDefaultSettings.Create())));
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -25,6 +26,13 @@ namespace Renlerio.Core.Tests.Serialization
         public class Address
         {
             public string City { get; set; }
+        }
+
+        public class PersonChanges : Changes<Person>
+        {
+            public PersonChanges(JObject fragment) : base(fragment)
+            {
+            }
         }
 
         private class Document
@@ -85,6 +93,17 @@ namespace Renlerio.Core.Tests.Serialization
             Assert.Equal(DataAction.Delete, read.Action);
             Assert.Null(JsonConvert.DeserializeObject<Document>("{\"version\": \"\"}", JsonConvertDefaultSettings.Create()).Version);
             Assert.Throws<FormatException>(() => new SemanticVersion("1.2"));
+
+            var culture = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                Assert.Equal("\"2024/03/05\"", JsonConvert.SerializeObject(new DateTime(2024, 3, 5), new OnlyDateConverter()));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]
@@ -129,6 +148,8 @@ namespace Renlerio.Core.Tests.Serialization
 
             Assert.Equal(DataAction.Update, read.DataAction);
             Assert.True(JToken.DeepEquals(fragment, read.Model.Fragment));
+            var personChanges = JsonConvert.DeserializeObject<PersonChanges>("{\"firstName\": \"Ann\"}", JsonConvertDefaultSettings.Create());
+            Assert.Equal("Ann", (string)personChanges.Fragment["FirstName"]);
         }
 
         [Fact]

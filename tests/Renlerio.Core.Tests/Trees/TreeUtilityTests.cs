@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Renlerio.Core.Trees;
+using Renlerio.Core.Trees.Visitors;
 using Xunit;
 
 namespace Renlerio.Core.Tests.Trees
@@ -23,6 +24,17 @@ namespace Renlerio.Core.Tests.Trees
             public override string ToString() => Name;
         }
 
+        private class StopBelowAVisitor : ITreeVisitor<Node>
+        {
+            public List<string> Visited { get; } = new List<string>();
+
+            public object Visit(Node node, int depth, bool isLastChild, object recursiveData)
+            {
+                Visited.Add(node.Name);
+                return node.Name == "a" ? null : node;
+            }
+        }
+
         private static readonly Node Root = new Node("root", new Node("a", new Node("a1")), new Node("b"));
 
         [Fact]
@@ -41,6 +53,16 @@ namespace Renlerio.Core.Tests.Trees
             Assert.Equal(new[] { "root", "a", "b" }, TreeUtility.Where(Root, n => n.Children, n => true, maxDepth: 1).Select(n => n.Name));
             Assert.Throws<ArgumentNullException>(() => TreeUtility.Where(Root, n => n.Children, null));
             Assert.Throws<ArgumentNullException>(() => TreeUtility.Where<Node>(null, n => n.Children, n => true));
+        }
+
+        [Fact]
+        public void VisitStopsBelowANodeWhoseVisitReturnsNull()
+        {
+            var visitor = new StopBelowAVisitor();
+
+            TreeUtility.Visit(Root, n => n.Children, visitor);
+
+            Assert.Equal(new[] { "root", "a", "b" }, visitor.Visited);
         }
     }
 }

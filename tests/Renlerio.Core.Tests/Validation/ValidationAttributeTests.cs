@@ -138,6 +138,8 @@ namespace Renlerio.Core.Tests.Validation
         {
             Assert.Empty(Validate(new Product { Rank = null, ExternalId = null, Code = " " }));
             Assert.Throws<ArgumentException>(() => new GreaterThanAttribute(0).IsValid(new object()));
+            Assert.True(new GreaterThanAttribute(0).IsValid(5L));
+            Assert.False(new LessThanAttribute(10).IsValid(10.5m));
         }
 
         [Fact]
