@@ -153,11 +153,11 @@ namespace Renlerio.Core.IO
                 throw;
             }
 
-            // The hash is read from the uploaded blob, not from CreateAsync on the empty blob;
-            // ValidateContentHash passes whenever either side is null, and a non-seekable stream
-            // always passes.
-            BlobProperties uploaded = (await (blockBlob ?? (BlobBaseClient)appendBlob).GetPropertiesAsync(null, cancellationToken).ConfigureAwait(true)).Value;
-            if (!ValidateContentHash(md, uploaded.ContentHash))
+            // The hash is read from the uploaded blob, not from CreateAsync on the empty blob, and
+            // only when there is an MD5 to compare it with; ValidateContentHash passes whenever
+            // either side is null, so a non-seekable stream always passes.
+            BlobProperties uploaded = md == null ? null : (await (blockBlob ?? (BlobBaseClient)appendBlob).GetPropertiesAsync(null, cancellationToken).ConfigureAwait(true)).Value;
+            if (!ValidateContentHash(md, uploaded?.ContentHash))
             {
                 throw new Exception("AzureUploadUtil Upload Failed. Resulting file is different.");
             }
