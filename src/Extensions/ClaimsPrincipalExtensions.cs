@@ -12,12 +12,12 @@ namespace Renlerio.Core.Extensions
         public static Guid GetId(this ClaimsPrincipal user)
         {
             // A missing sub claim gives Guid.Empty, which IsClientOnly relies on.
-            return user.GetClaimValue<Guid>("sub");
+            return user.GetClaimValue<Guid>(RenlerioClaimType.Id);
         }
 
         public static string GetClientId(this ClaimsPrincipal user)
         {
-            return user.GetClaimValue<string>("client_id");
+            return user.GetClaimValue<string>(RenlerioClaimType.ClientId);
         }
 
         public static bool IsClientOnly(this ClaimsPrincipal user)
@@ -35,19 +35,19 @@ namespace Renlerio.Core.Extensions
             // Copied into a list first because removing claims while enumerating FindAll would
             // change the sequence being read.
             user
-            .FindAll(c => string.Equals(c.Type, "scope", StringComparison.OrdinalIgnoreCase))
+            .FindAll(c => string.Equals(c.Type, RenlerioClaimType.Scope, StringComparison.OrdinalIgnoreCase))
             .ToList()
             .ForEach(c => identity.RemoveClaim(c));
         }
 
         public static void AddClientScopePermissions(this ClaimsPrincipal user, IEnumerable<ScopePermission> scopePermissions)
         {
-            ((ClaimsIdentity)user.Identity).AddClaims(scopePermissions.Select(s => new Claim("scope", s.ToString())));
+            ((ClaimsIdentity)user.Identity).AddClaims(scopePermissions.Select(s => new Claim(RenlerioClaimType.Scope, s.ToString())));
         }
 
         public static void AddClientScopePermissions(this ClaimsPrincipal user, IEnumerable<string> scopePermissions)
         {
-            ((ClaimsIdentity)user.Identity).AddClaims(scopePermissions.Select(s => new Claim("scope", s)));
+            ((ClaimsIdentity)user.Identity).AddClaims(scopePermissions.Select(s => new Claim(RenlerioClaimType.Scope, s)));
         }
 
         public static bool HasClientScopePermission(this ClaimsPrincipal user, string scopePermission)
@@ -64,7 +64,7 @@ namespace Renlerio.Core.Extensions
 
         public static List<ScopePermission> GetClientScopePermissions(this ClaimsPrincipal user)
         {
-            return user.FindAll(c => string.Equals(c.Type, "scope", StringComparison.OrdinalIgnoreCase)).Select(c => ScopePermission.Parse(c.Value)).ToList();
+            return user.FindAll(c => string.Equals(c.Type, RenlerioClaimType.Scope, StringComparison.OrdinalIgnoreCase)).Select(c => ScopePermission.Parse(c.Value)).ToList();
         }
 
         public static T GetClaimValue<T>(this ClaimsPrincipal user, string claimType)

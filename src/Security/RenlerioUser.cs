@@ -33,11 +33,11 @@ namespace Renlerio.Core.Security
         {
             ClaimsPrincipal = new ClaimsPrincipal(new ClaimsIdentity(new[]
             {
-                new Claim("sub", id.ToString()),
-                new Claim("given_name", firstName),
-                new Claim("family_name", lastName),
-                new Claim("email", email)
-            }, "Bearer", "given_name", "role"));
+                new Claim(RenlerioClaimType.Id, id.ToString()),
+                new Claim(RenlerioClaimType.FirstName, firstName),
+                new Claim(RenlerioClaimType.LastName, lastName),
+                new Claim(RenlerioClaimType.Email, email)
+            }, "Bearer", RenlerioClaimType.FirstName, "role"));
         }
 
         /// <summary>
@@ -47,12 +47,12 @@ namespace Renlerio.Core.Security
         {
             ClaimsPrincipal = new ClaimsPrincipal(new ClaimsIdentity(new[]
             {
-                new Claim("sub", id.ToString()),
-                new Claim("given_name", firstName),
-                new Claim("family_name", lastName),
-                new Claim("email", email),
-                new Claim("client_id", clientId)
-            }, "Bearer", "given_name", "role"));
+                new Claim(RenlerioClaimType.Id, id.ToString()),
+                new Claim(RenlerioClaimType.FirstName, firstName),
+                new Claim(RenlerioClaimType.LastName, lastName),
+                new Claim(RenlerioClaimType.Email, email),
+                new Claim(RenlerioClaimType.ClientId, clientId)
+            }, "Bearer", RenlerioClaimType.FirstName, "role"));
         }
 
         /// <summary>
@@ -70,32 +70,32 @@ namespace Renlerio.Core.Security
 
         public Guid Id
         {
-            get => ClaimsPrincipal.GetClaimValue<Guid>("sub");
-            set => ClaimsPrincipal.SetClaimValue("sub", value);
+            get => ClaimsPrincipal.GetClaimValue<Guid>(RenlerioClaimType.Id);
+            set => ClaimsPrincipal.SetClaimValue(RenlerioClaimType.Id, value);
         }
 
         public string FirstName
         {
-            get => ClaimsPrincipal.GetClaimValue<string>("given_name");
-            set => ClaimsPrincipal.SetClaimValue("given_name", value);
+            get => ClaimsPrincipal.GetClaimValue<string>(RenlerioClaimType.FirstName);
+            set => ClaimsPrincipal.SetClaimValue(RenlerioClaimType.FirstName, value);
         }
 
         public string LastName
         {
-            get => ClaimsPrincipal.GetClaimValue<string>("family_name");
-            set => ClaimsPrincipal.SetClaimValue("family_name", value);
+            get => ClaimsPrincipal.GetClaimValue<string>(RenlerioClaimType.LastName);
+            set => ClaimsPrincipal.SetClaimValue(RenlerioClaimType.LastName, value);
         }
 
         public string Email
         {
-            get => ClaimsPrincipal.GetClaimValue<string>("email");
-            set => ClaimsPrincipal.SetClaimValue("email", value);
+            get => ClaimsPrincipal.GetClaimValue<string>(RenlerioClaimType.Email);
+            set => ClaimsPrincipal.SetClaimValue(RenlerioClaimType.Email, value);
         }
 
         public string ClientId
         {
-            get => ClaimsPrincipal.GetClaimValue<string>("client_id");
-            set => ClaimsPrincipal.SetClaimValue("client_id", value);
+            get => ClaimsPrincipal.GetClaimValue<string>(RenlerioClaimType.ClientId);
+            set => ClaimsPrincipal.SetClaimValue(RenlerioClaimType.ClientId, value);
         }
 
         public ClaimsPrincipal ClaimsPrincipal { get; }
