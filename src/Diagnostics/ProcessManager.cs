@@ -16,7 +16,7 @@ namespace Renlerio.Core.Diagnostics
         {
             // Completes with the exit code once the process has exited and every output line has
             // been handed on; processWait is not read here.
-            TaskCompletionSource<int> tsc = new TaskCompletionSource<int>();
+            TaskCompletionSource<int> exitCodeSource = new TaskCompletionSource<int>();
             TaskCompletionSource<bool> readingBegun = new TaskCompletionSource<bool>();
 
             // Redirection requires UseShellExecute false. EnableRaisingEvents must be true for
@@ -42,7 +42,7 @@ namespace Renlerio.Core.Diagnostics
                 // redirected streams to be read to their end once reading has begun.
                 readingBegun.Task.Wait();
                 process.WaitForExit();
-                tsc.SetResult(process.ExitCode);
+                exitCodeSource.SetResult(process.ExitCode);
                 process.Dispose();
             };
 
@@ -84,7 +84,7 @@ namespace Renlerio.Core.Diagnostics
             process.BeginErrorReadLine();
             readingBegun.SetResult(true);
 
-            return tsc.Task;
+            return exitCodeSource.Task;
         }
     }
 }

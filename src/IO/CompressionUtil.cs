@@ -77,11 +77,11 @@ namespace Renlerio.Core.IO
 
             using (MemoryStream outputMemory = new MemoryStream())
             {
-                using (BZip2Stream gz = new BZip2Stream(outputMemory, CompressionMode.Compress, false))
+                using (BZip2Stream bzip2 = new BZip2Stream(outputMemory, CompressionMode.Compress, false))
                 {
                     // The writer must be disposed before the BZip2 stream so its buffered bytes
                     // reach the compressor first.
-                    using (StreamWriter sw = new StreamWriter(gz, encoding))
+                    using (StreamWriter sw = new StreamWriter(bzip2, encoding))
                         sw.Write(input);
                 }
                 // Read only after the BZip2 stream is disposed, because disposing writes the final
@@ -97,9 +97,9 @@ namespace Renlerio.Core.IO
 
             using (MemoryStream outputMemory = new MemoryStream())
             {
-                using (BZip2Stream gz = new BZip2Stream(outputMemory, CompressionMode.Compress, false))
+                using (BZip2Stream bzip2 = new BZip2Stream(outputMemory, CompressionMode.Compress, false))
                 {
-                    using (StreamWriter sw = new StreamWriter(gz, encoding))
+                    using (StreamWriter sw = new StreamWriter(bzip2, encoding))
                         await sw.WriteAsync(input);
                 }
                 return outputMemory.ToArray();
@@ -113,11 +113,11 @@ namespace Renlerio.Core.IO
 
             using (MemoryStream inputMemory = new MemoryStream(compressed))
             {
-                using (BZip2Stream zip = new BZip2Stream(inputMemory, CompressionMode.Decompress, false))
+                using (BZip2Stream bzip2 = new BZip2Stream(inputMemory, CompressionMode.Decompress, false))
                 {
                     // The reader uses the given encoding and may switch to one found in a byte
                     // order mark at the start of the data.
-                    using (StreamReader sr = new StreamReader(zip, encoding))
+                    using (StreamReader sr = new StreamReader(bzip2, encoding))
                         return sr.ReadToEnd();
                 }
             }
@@ -130,9 +130,9 @@ namespace Renlerio.Core.IO
 
             using (MemoryStream inputMemory = new MemoryStream(compressed))
             {
-                using (BZip2Stream zip = new BZip2Stream(inputMemory, CompressionMode.Decompress, false))
+                using (BZip2Stream bzip2 = new BZip2Stream(inputMemory, CompressionMode.Decompress, false))
                 {
-                    using (StreamReader sr = new StreamReader(zip, encoding))
+                    using (StreamReader sr = new StreamReader(bzip2, encoding))
                         return await sr.ReadToEndAsync();
                 }
             }

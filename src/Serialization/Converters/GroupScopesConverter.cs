@@ -27,7 +27,7 @@ namespace Renlerio.Core.Serialization.Converters
                         e => e.Key,
                         e => GetScopeIndexList(e, scopeIndexes));
 
-                var candensed = new CondensedGroupScopes
+                var condensed = new CondensedGroupScopes
                 {
                     Scopes = uniqueScopes.Select(s => s.ToString()).ToList(),
                     GroupScopeLookup = groupScopeLookup
@@ -35,7 +35,7 @@ namespace Renlerio.Core.Serialization.Converters
 
                 // Serialized with default settings, not the caller's serializer, so none of the
                 // shared converters or casing apply to this payload.
-                writer.WriteRawValue(JsonConvert.SerializeObject(candensed, Formatting.None));
+                writer.WriteRawValue(JsonConvert.SerializeObject(condensed, Formatting.None));
             }
         }
 
@@ -89,7 +89,6 @@ namespace Renlerio.Core.Serialization.Converters
                 .Value
                 .Select(s => scopeIndexes[s.ToString()])
                 .OrderBy(i => i)
-                .Select(i => i)
                 .ToList();
         }
     }
