@@ -18,6 +18,6 @@ namespace Renlerio.Core.Diagnostics
         /// <param name="workingDirectory">An optional working directory. This defaults to the current executing assembly's folder.</param>
         /// <param name="processWait">The duration to wait for the process to exit (default 600 seconds).</param>
         /// <returns>The exit code of the process.</returns>
-        Task<int> RunAsync(string fileName, string arguments, Action<string> outputWriter, string workingDirectory = null, Action<string> errorWriter = null, int processWait = 600 * 1000); // 600seconds
+        Task<int> RunAsync(string fileName, string arguments, Action<string> outputWriter, string workingDirectory = null, Action<string> errorWriter = null, int processWait = ProcessManager.DefaultProcessWait);
     }
 }

@@ -112,8 +112,7 @@ namespace Renlerio.Core.Encryption
                         {
                             using (StreamReader reader = new StreamReader(cryptoStream))
                             {
-                                string result = reader.ReadToEnd();
-                                return result;
+                                return reader.ReadToEnd();
                             }
                         }
                     }

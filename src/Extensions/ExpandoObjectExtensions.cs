@@ -1,4 +1,4 @@
-using System;
+using System.Collections.Generic;
 using System.Dynamic;
 using Renlerio.Core.Models;
 
@@ -10,7 +10,7 @@ namespace Renlerio.Core.Extensions
         {
             // An ExpandoObject always implements this dictionary, so members can be added by name
             // at run time.
-            System.Collections.Generic.IDictionary<String, Object> expandoDict = expando as System.Collections.Generic.IDictionary<String, Object>;
+            IDictionary<string, object> expandoDict = expando;
 
             // Overwrites an existing member instead of throwing on a duplicate name.
             if (expandoDict.ContainsKey(propertyName))

@@ -94,8 +94,7 @@ namespace Renlerio.Core.IO
             {
                 // CreateAsync on an existing append blob overwrites it, so deleteIfExists mainly
                 // changes whether existing metadata is found.
-                Azure.Response<BlobContentInfo> result = await appendBlob.CreateAsync(httpHeaders, metadata, null, cancellationToken).ConfigureAwait(true);
-                committedBlock = result;
+                committedBlock = await appendBlob.CreateAsync(httpHeaders, metadata, null, cancellationToken).ConfigureAwait(true);
                 if (committedBlock == null)
                 {
                     logger?.LogCritical("Received null response from AppendBlobClient.CreateAsync");

@@ -13,7 +13,7 @@ namespace Renlerio.Core.Security
         {
             { Permission.Create, new[] { Permission.Update, Permission.Read } },
             { Permission.Update, new[] { Permission.Read } },
-            { Permission.Read, System.Linq.Enumerable.Empty<Permission>() }
+            { Permission.Read, Enumerable.Empty<Permission>() }
         };
 
         public static bool Includes(this Permission permission, Permission checkPermission)
@@ -26,7 +26,7 @@ namespace Renlerio.Core.Security
         {
             return IncludesLookup.TryGetValue(permission, out var includedPermissions)
                 ? includedPermissions
-                : System.Linq.Enumerable.Empty<Permission>();
+                : Enumerable.Empty<Permission>();
         }
 
         public static string ToNormalizedString(this Permission permission)

@@ -79,11 +79,9 @@ namespace Renlerio.Core.Validation
 
         public List<string> ListErrorsStartingWith(string propertyName)
         {
-            var hasMatchingError = this.Where(e => e.Key.StartsWith(propertyName, StringComparison.OrdinalIgnoreCase))
+            return this.Where(e => e.Key.StartsWith(propertyName, StringComparison.OrdinalIgnoreCase))
                 .SelectMany(e => e.Value)
                 .ToList();
-
-            return hasMatchingError;
         }
 
         /// <summary>

@@ -8,8 +8,7 @@ namespace Renlerio.Core.Serialization.Converters
     {
         public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
         {
-            var item = value.ToString();
-            writer.WriteValue(item);
+            writer.WriteValue(value.ToString());
         }
 
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
