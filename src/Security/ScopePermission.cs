@@ -4,7 +4,7 @@ using System.Linq;
 namespace Renlerio.Core.Security
 {
     /// <summary>
-    /// ex: "event_log:Write, color_code:Read"
+    /// ex: "event_log:Update, color_code:Read"
     /// </summary>
     public class ScopePermission : IComparable<ScopePermission>, IEquatable<ScopePermission>
     {
@@ -70,7 +70,7 @@ namespace Renlerio.Core.Security
         }
         /// <summary>
         /// Returns null for null or whitespace input. The scope is lower-cased and the permission
-        /// name is matched case-insensitively, so " Event_Log:write " gives "event_log" with Write.
+        /// name is matched case-insensitively, so " Event_Log:update " gives "event_log" with Update.
         /// Only the first two ':' parts are read.
         /// </summary>
         public static ScopePermission Parse(string scope)
@@ -173,7 +173,7 @@ namespace Renlerio.Core.Security
         /// <summary>
         /// The scope order outweighs the permission order by offsetting it 255 either way, so any
         /// scope difference stays larger than a byte permission difference. For example, "a:Read"
-        /// vs "b:Write" gives -1-255 plus the permission comparison, which is still negative. An
+        /// vs "b:Update" gives -1-255 plus the permission comparison, which is still negative. An
         /// empty or null scope sorts after every named scope.
         /// </summary>
         public int CompareTo(ScopePermission obj)
